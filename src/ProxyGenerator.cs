@@ -1,0 +1,12 @@
+namespace ProxyGeneration
+{
+    /// <summary>
+    /// Has no members and holds no state.
+    /// </summary>
+    internal class ProxyGenerator
+    {
+        public ProxyGenerator()
+        {
+        }
+    }
+}
