@@ -382,14 +382,14 @@ namespace ProxyGeneration
         }
 
         /// <summary>
-        /// With Soap12Preferred, the string follows the binding's own version. With Soap11 or
+        /// With Auto, the string follows the binding's own version. With Soap11 or
         /// Soap12, every binding reports that fixed version whatever the WSDL declares. Any other
         /// combination leaves an empty string.
         /// </summary>
         private void GetBindingTypeString(SoapVersion defaultSoapVersion, BindingType bindingType, out string bindingTypeString)
         {
             bindingTypeString = string.Empty;
-            if (defaultSoapVersion == SoapVersion.Soap12Preferred)
+            if (defaultSoapVersion == SoapVersion.Auto)
             {
                 if (bindingType == BindingType.Soap11)
                 {
