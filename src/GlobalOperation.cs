@@ -336,10 +336,7 @@ namespace ProxyGeneration
 
             Params = new List<ParamInfo>();
 
-            // Assumes both messages exist and have a part; an operation with no output message
-            // throws here and is reported through the catch in GenerateInterfaceFunction.
             MessagePart inMsgPart = _inMessage.Parts[0];    //input message always has a single part
-            MessagePart outMsgPart = _outMessage.Parts[0];
 
             string ns = inMsgPart.Element.Namespace;    //input message always has a single part
             var inPos = new Nullable<int>(0);
@@ -378,37 +375,43 @@ namespace ProxyGeneration
                 inPos = inPos == null ? null : inPos + 1;
             }
 
-            //handle the output message
-            qualName = outMsgPart.Element;
-            proxyInfo.DataDict.GetElementType(_serviceDescription, qualName, out typeName, out schemaType, out isAnonType);
-            if (isAnonType)
+            // A one-way operation has no output message, and a response without parts has no
+            // wrapper element: neither adds an output parameter.
+            if (_outMessage != null && _outMessage.Parts.Count > 0)
             {
-                schemaType.Name = qualName + "AnonType";
-            }
-            proxyInfo.DataDict.GetTypeInfo(_serviceDescription, schemaType, out dummy, out tdClassName,
-                out typeCode, out tdType, out schemaEle, out minOccurs, out maxOccurs, true, out defaultVal, out isAnonType);
-            numChildren = proxyInfo.DataDict.NumOfElementInType(schemaEle);
-            for (curParamPos = 0; curParamPos < numChildren; curParamPos++)
-            {
-                proxyInfo.DataDict.ElementInType(schemaEle, (int)curParamPos, out msgName, out dummy, out tdClassName,
-                    out typeCode, out tdType, out childSchemaEle, out minOccurs, out maxOccurs, out defaultVal, out isAnonType);
-
-                // An output child with the same name as an input child becomes one in/out
-                // parameter instead of a second one.
-                paramInfo = FindParamByNameInParamList(msgName);
-                if (paramInfo == null)
+                //handle the output message
+                MessagePart outMsgPart = _outMessage.Parts[0];
+                qualName = outMsgPart.Element;
+                proxyInfo.DataDict.GetElementType(_serviceDescription, qualName, out typeName, out schemaType, out isAnonType);
+                if (isAnonType)
                 {
-                    isOptional = maxOccurs == 0;
-                    hasAttributes = minOccurs > 1;
-                    Params.Add(new ParamInfo(outMsgPart,
-                        proxyGenerationUtilities.MakeSalName(msgName, tdType), null, outPos,
-                        tdType, tdClassName, ns, msgName, typeCode, null, childSchemaEle, isOptional,
-                        hasAttributes, isAnonType, defaultVal));
+                    schemaType.Name = qualName + "AnonType";
                 }
-                else
-                    paramInfo.OutMessagePos = outPos;
+                proxyInfo.DataDict.GetTypeInfo(_serviceDescription, schemaType, out dummy, out tdClassName,
+                    out typeCode, out tdType, out schemaEle, out minOccurs, out maxOccurs, true, out defaultVal, out isAnonType);
+                numChildren = proxyInfo.DataDict.NumOfElementInType(schemaEle);
+                for (curParamPos = 0; curParamPos < numChildren; curParamPos++)
+                {
+                    proxyInfo.DataDict.ElementInType(schemaEle, (int)curParamPos, out msgName, out dummy, out tdClassName,
+                        out typeCode, out tdType, out childSchemaEle, out minOccurs, out maxOccurs, out defaultVal, out isAnonType);
 
-                outPos = outPos == null ? null : outPos + 1;
+                    // An output child with the same name as an input child becomes one in/out
+                    // parameter instead of a second one.
+                    paramInfo = FindParamByNameInParamList(msgName);
+                    if (paramInfo == null)
+                    {
+                        isOptional = maxOccurs == 0;
+                        hasAttributes = minOccurs > 1;
+                        Params.Add(new ParamInfo(outMsgPart,
+                            proxyGenerationUtilities.MakeSalName(msgName, tdType), null, outPos,
+                            tdType, tdClassName, ns, msgName, typeCode, null, childSchemaEle, isOptional,
+                            hasAttributes, isAnonType, defaultVal));
+                    }
+                    else
+                        paramInfo.OutMessagePos = outPos;
+
+                    outPos = outPos == null ? null : outPos + 1;
+                }
             }
 
             // Positions follow list order: all input children first, then output-only children.

@@ -475,12 +475,12 @@ namespace ProxyGeneration
         private void BuildBindingOpInitResponse(GlobalOperation op, CSalFunction implFunction)
         {
             // A wrapped document response is read under the element of its first output part.
-            // Without parts, "<operation>Response" is used and a warning is added. RPC also uses
-            // "<operation>Response" with the target namespace.
+            // Without an output message or its parts, "<operation>Response" is used and a warning
+            // is added. RPC also uses "<operation>Response" with the target namespace.
             if (op.IsDocumentWrapped)
             {
                 string qName;
-                if (op.OutMessage.Parts.Count > 0)
+                if (op.OutMessage != null && op.OutMessage.Parts.Count > 0)
                 {
                     qName = proxyGenerationUtilities.GetUnqualifiedName(op.OutMessage.Parts[0].Element);
                 }
