@@ -1073,11 +1073,13 @@ namespace ProxyGeneration
 						// This names the anonymous type after its element, for example "Order"
 						// becomes "OrderAnonType", by writing into the schema object itself. Later
 						// lookups by name in this dictionary depend on that name. Anonymous types
-						// are marked not to generate.
+						// are marked not to generate; their class is built from the element, which
+						// is registered first under "<element>Class".
 						if (string.IsNullOrEmpty(schemaComplexType.Name) && schemaComplexType.QualifiedName.Name == "")
 						{
 							// Creating anonymous type name with element name
 							schemaComplexType.Name = schemaElement.Name + "AnonType";
+							AddToDataDictionary(schemaElement, doNotGenerate, false);
 							doNotGenerate = true;
 						}
 						else if (schemaComplexType.QualifiedName.Name == "anyType" && schemaComplexType.QualifiedName.Namespace == "http://www.w3.org/2001/XMLSchema")

@@ -105,6 +105,7 @@ namespace ProxyGeneration.Tests
             }
             Assert.Contains("If GetBindingName( 'StockSoap', sPortName, sConfigFilePath, sBindingName )", Function(Class(proxy, "StockFactory"), "CreateIStockSoap"));
             Assert.DoesNotContain("Functional Class: StockHttpGet", proxy);
+            Assert.DoesNotContain(proxy.Split('\n'), line => line.StartsWith("Functional Class: ") && line.EndsWith("Class"));
             Assert.Contains("The binding: StockHttpGet is not supported because only SOAP 1.1 & SOAP 1.2 bindings are supported.", WarningSystem.Messages);
             Assert.Contains("Port Type: StockHttpGet has no supported binding, so the following operations are not supported: Lookup", WarningSystem.Messages);
         }
@@ -143,6 +144,21 @@ namespace ProxyGeneration.Tests
             Assert.Contains("If Not SOAPConsumer_AddStringList( nEnv, 'tracks', stracks, 'urn:library', '', '', XML_DTYPE_STRING )", addDisc);
             Assert.Contains("If Not SOAPConsumer_GetAny( nEnv, sAny )", Function(disc, "GetUDVNode"));
             Assert.Contains("Number: nid", Class(proxy, "Entry"));
+        }
+
+        [Fact]
+        public void InlineTypesGetClassesNamedAfterTheirElement()
+        {
+            string proxy = Generate("Library.wsdl", SoapVersion.Auto, "AddBook");
+
+            Assert.Contains("BookClass: inParam", Function(Class(proxy, "ILibraryPort"), "AddBook"));
+            string book = Class(proxy, "BookClass");
+            Assert.Contains("\t\tauthorClass: oauthor\n", book);
+            Assert.Contains("If not oauthor.AddUDVNode( nEnv,'author', 'urn:library' )", Function(book, "AddUDVNode"));
+            Assert.Contains("If Not oauthor.GetUDVNode( nEnv, 'author', TRUE, FALSE )", Function(book, "GetUDVNode"));
+            string author = Class(proxy, "authorClass");
+            Assert.Contains("If Not SOAPConsumer_AddString( nEnv, 'name', sname, 'urn:library', '', 'string', 'http://www.w3.org/2001/XMLSchema', XML_DTYPE_STRING, FALSE )", Function(author, "AddUDVNode"));
+            Assert.Contains("If Not SOAPConsumer_GetString( nEnv, 'name', 'urn:library', TRUE, FALSE, '', FALSE, XML_DTYPE_STRING, sname )", Function(author, "GetUDVNode"));
         }
 
         [Fact]
