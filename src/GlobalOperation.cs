@@ -5,6 +5,7 @@ using System.Xml.Schema;
 using System.Web.Services.Description;
 using SalCDK;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace ProxyGeneration
 {
@@ -226,6 +227,17 @@ namespace ProxyGeneration
             isDocumentStyle = false;
             isWrapped = false;
             isIllegalDocStyle = false;
+
+            // Illegal when a message has parts with element= beside parts with type=; a one-way
+            // operation has no output message.
+            foreach (Message message in new Message[] { _inMessage, _outMessage })
+            {
+                if (message != null)
+                {
+                    IEnumerable<MessagePart> parts = message.Parts.Cast<MessagePart>();
+                    isIllegalDocStyle |= parts.Any(p => !p.Element.IsEmpty) && parts.Any(p => !p.Type.IsEmpty);
+                }
+            }
 
             try
             {

@@ -225,5 +225,16 @@ namespace ProxyGeneration.Tests
             Assert.Equal("TD does not support nested class reference [urn:faults:Node].", ex.Message);
             Assert.False(File.Exists(_proxyPath));
         }
+
+        [Theory]
+        [InlineData("TypeFirst")]
+        [InlineData("ElementFirst")]
+        public void MessageMixingTypeAndElementPartsIsRejected(string operation)
+        {
+            TDWSException ex = Assert.Throws<TDWSException>(() => Generate("Faults.wsdl", SoapVersion.Auto, operation));
+
+            Assert.Equal("The message for this Operation is using both Parts & Elements.  Unable to generate stubs.", ex.Message);
+            Assert.Equal(operation, ex.OperationName);
+        }
     }
 }
