@@ -58,9 +58,7 @@ namespace ProxyGeneration
             // Kept static so FilePath() can hand the last written path to code that holds no
             // instance.
             m_configFilePath = configPath;
-            // m_filePath is never assigned, so this always returns an empty string; callers get
-            // the path from FilePath().
-            return m_filePath;
+            return m_configFilePath;
         }
 
         /// <summary>

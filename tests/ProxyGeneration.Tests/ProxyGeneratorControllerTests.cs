@@ -108,6 +108,7 @@ namespace ProxyGeneration.Tests
             Assert.DoesNotContain(proxy.Split('\n'), line => line.StartsWith("Functional Class: ") && line.EndsWith("Class"));
             Assert.Contains("The binding: StockHttpGet is not supported because only SOAP 1.1 & SOAP 1.2 bindings are supported.", WarningSystem.Messages);
             Assert.Contains("Port Type: StockHttpGet has no supported binding, so the following operations are not supported: Lookup", WarningSystem.Messages);
+            Assert.True(File.Exists(_configPath));
         }
 
         [Fact]
@@ -164,7 +165,7 @@ namespace ProxyGeneration.Tests
         [Fact]
         public void WritesTheConfigFileWithEachPort()
         {
-            Generate("Stock.wsdl", SoapVersion.Auto);
+            Assert.Equal(_configPath, new ConfigFileGenerator().GenerateFile(Load("Stock.wsdl"), _logPath, _configPath));
 
             string[] config = File.ReadAllLines(_configPath);
             Assert.Contains("\t<wsc:service name=\"Stock\" xmlns:wsc=\"http://vendor.example/td/webservice/ws_consume.xsd\" logfile=\"" + _logPath + "\" logmode=\"3\" timeout=\"1000\" >", config);
