@@ -441,7 +441,7 @@ namespace ProxyGeneration
                 {
                     // A parameter becomes a receive (by-reference) parameter exactly when it has a
                     // position in the output message.
-                    operationFcn.AddParameter(new CSalVariable(paramInfo.TDName, paramInfo.TDType, paramInfo.OutMessagePos.HasValue, paramInfo.TDClassName, paramInfo.IsArray));
+                    operationFcn.AddParameter(new CSalVariable(paramInfo.TDName, paramInfo.TDType, paramInfo.OutMessagePos.HasValue, paramInfo.TDClassName, paramInfo.IsArray || paramInfo.IsList));
                 }
                 BuildBindingInitOp(targetNamespace, op, soapAction, soapBindingStyle, soapBindingUse, operationFcn);
 

@@ -112,6 +112,17 @@ namespace ProxyGeneration.Tests
         }
 
         [Fact]
+        public void ListParametersAreArraysInInterfaceAndBinding()
+        {
+            string proxy = Generate("Stock.wsdl", SoapVersion.Auto, "GetQuote");
+
+            Assert.Contains("Receive Quote: ohistory[*]", Function(Class(proxy, "IStockSoap"), "GetQuote"));
+            string getQuote = Function(Class(proxy, "StockSoap"), "GetQuote");
+            Assert.Contains("Receive Quote: ohistory[*]", getQuote);
+            Assert.Contains("If ohistory[nIdx].GetUDVNode( nEnv, 'history', TRUE, FALSE )", getQuote);
+        }
+
+        [Fact]
         public void GeneratesRpcEncodedArraysAndWarnsOfAnyType()
         {
             string proxy = Class(Generate("Calc.wsdl", SoapVersion.Auto), "CalcSoap");
