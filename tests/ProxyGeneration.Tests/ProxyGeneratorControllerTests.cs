@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using System.Xml;
 using ProxyGeneration;
 using Xunit;
@@ -85,6 +88,43 @@ namespace ProxyGeneration.Tests
 
             Assert.Equal(new[] { "CatalogPort\tFind\tRequest-Response", "CatalogPort\tNotify\tOne-Way" }, ops.Select(op => op.ToString()));
             Assert.Equal(GlobalOperation.MEP_OneWay, ops[1].MEP);
+        }
+
+        [Fact]
+        public void LoadsWsdlAndItsIncludedSchemaOverHttp()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            string prefix = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+            probe.Stop();
+            HttpListener server = new HttpListener();
+            server.Prefixes.Add(prefix);
+            server.Start();
+            Task.Run(() =>
+            {
+                // Serves Data/ until the listener stops.
+                while (true)
+                {
+                    HttpListenerContext context = server.GetContext();
+                    byte[] body = File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", context.Request.Url.Segments.Last()));
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                }
+            });
+            try
+            {
+                ProxyGeneratorController controller = new ProxyGeneratorController();
+                controller.LoadServiceDescription(new Uri(prefix + "Library.wsdl"), new XmlUrlResolver());
+                List<GlobalOperation> ops = controller.GetAllOperations();
+                ops[0].ShouldGenerate = true;
+                controller.BuildProxyForWebService(ops, _proxyPath, _logPath, _configPath, SoapVersion.Auto);
+
+                Assert.Contains("Functional Class: Entry\n", File.ReadAllText(_proxyPath));
+            }
+            finally
+            {
+                server.Close();
+            }
         }
 
         [Fact]
