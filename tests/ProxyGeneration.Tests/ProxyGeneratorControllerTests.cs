@@ -163,7 +163,7 @@ namespace ProxyGeneration.Tests
         }
 
         [Fact]
-        public void GeneratesRpcEncodedArraysAndWarnsOfAnyType()
+        public void GeneratesRpcEncodedArraysAndWarnsOfAnyTypeAndTransport()
         {
             string proxy = Class(Generate("Calc.wsdl", SoapVersion.Auto), "CalcSoap");
 
@@ -174,6 +174,7 @@ namespace ProxyGeneration.Tests
             Assert.Contains("Receive Item: oitems[*]", getComplexArray);
             Assert.Contains("If Not SOAPConsumer_GetComplexArray( nEnv, 'items', '', TRUE )", getComplexArray);
             Assert.Contains("Warning: Parameter filter of operation GetComplexArray defined as anyType in WSDL. Its contents will be serialized to a simple string.", WarningSystem.Messages);
+            Assert.Contains("The binding: CalcSmtp is not supported because the transport method: http://schemas.xmlsoap.org/soap/smtp is not supported.", WarningSystem.Messages);
         }
 
         [Fact]
@@ -279,13 +280,14 @@ namespace ProxyGeneration.Tests
         }
 
         [Theory]
-        [InlineData("TypeFirst")]
-        [InlineData("ElementFirst")]
-        public void MessageMixingTypeAndElementPartsIsRejected(string operation)
+        [InlineData("TypeFirst", "The message for this Operation is using both Parts & Elements.  Unable to generate stubs.")]
+        [InlineData("ElementFirst", "The message for this Operation is using both Parts & Elements.  Unable to generate stubs.")]
+        [InlineData("TwoElements", "Unable to generate stubs for: TwoElements.  Cannot call operations using Unwrapped Document Style with more than one Input parameter.")]
+        public void MessagesThatCannotBeCalledAreRejected(string operation, string message)
         {
             TDWSException ex = Assert.Throws<TDWSException>(() => Generate("Faults.wsdl", SoapVersion.Auto, operation));
 
-            Assert.Equal("The message for this Operation is using both Parts & Elements.  Unable to generate stubs.", ex.Message);
+            Assert.Equal(message, ex.Message);
             Assert.Equal(operation, ex.OperationName);
         }
     }
