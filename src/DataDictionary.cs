@@ -16,6 +16,7 @@ namespace ProxyGeneration
 	class DataDictionary
 	{
 		internal Dictionary<string, xmlDataDicTypeInfo> openWith = new Dictionary<string, xmlDataDicTypeInfo>();
+		internal HashSet<XmlSchemaComplexType> walkedTypes = new HashSet<XmlSchemaComplexType>();
 		internal bool m_blnSchemaIncluded = false;
 		internal XmlSchemaSet m_xmlSchemaSet = new XmlSchemaSet();
 		internal ServiceDescription m_sd = new ServiceDescription();
@@ -1119,7 +1120,8 @@ namespace ProxyGeneration
 
 			try
 			{
-				if (schemaComplexType != null)
+				// A type is walked once, so types that contain each other end the recursion.
+				if (schemaComplexType != null && walkedTypes.Add(schemaComplexType))
 				{
 					// The type is registered before its children and base are walked, so its own
 					// entry exists in the dictionary before any nested processing.

@@ -279,6 +279,15 @@ namespace ProxyGeneration.Tests
             Assert.False(File.Exists(_proxyPath));
         }
 
+        [Fact]
+        public void TypesThatContainEachOtherGetAClassEach()
+        {
+            string proxy = Generate("Faults.wsdl", SoapVersion.Auto, "Family");
+
+            Assert.Contains("\t\tChild: ochild\n", Class(proxy, "Parent"));
+            Assert.Contains("\t\tParent: oparent\n", Class(proxy, "Child"));
+        }
+
         [Theory]
         [InlineData("TypeFirst", "The message for this Operation is using both Parts & Elements.  Unable to generate stubs.")]
         [InlineData("ElementFirst", "The message for this Operation is using both Parts & Elements.  Unable to generate stubs.")]
