@@ -362,7 +362,7 @@ namespace ProxyGeneration
             // gives "GetQuoteAnonType".
             if (isAnonType)
             {
-                schemaType.Name = qualName + "AnonType";
+                schemaType.Name = qualName.Name + "AnonType";
             }
             proxyInfo.DataDict.GetTypeInfo(_serviceDescription, schemaType, out dummy, out tdClassName,
                 out typeCode, out tdType, out schemaEle, out minOccurs, out maxOccurs, true, out defaultVal, out isAnonType);
@@ -397,7 +397,7 @@ namespace ProxyGeneration
                 proxyInfo.DataDict.GetElementType(_serviceDescription, qualName, out typeName, out schemaType, out isAnonType);
                 if (isAnonType)
                 {
-                    schemaType.Name = qualName + "AnonType";
+                    schemaType.Name = qualName.Name + "AnonType";
                 }
                 proxyInfo.DataDict.GetTypeInfo(_serviceDescription, schemaType, out dummy, out tdClassName,
                     out typeCode, out tdType, out schemaEle, out minOccurs, out maxOccurs, true, out defaultVal, out isAnonType);

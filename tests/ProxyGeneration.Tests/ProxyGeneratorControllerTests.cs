@@ -270,12 +270,14 @@ namespace ProxyGeneration.Tests
             Assert.IsType<FileNotFoundException>(ex.InnerException);
         }
 
-        [Fact]
-        public void TypeContainingItselfIsRejected()
+        [Theory]
+        [InlineData("Nest", "urn:faults:Node")]
+        [InlineData("Tree", "TreeAnonType")]
+        public void TypeContainingItselfIsRejected(string operation, string type)
         {
-            TDWSException ex = Assert.Throws<TDWSException>(() => Generate("Faults.wsdl", SoapVersion.Auto, "Nest"));
+            TDWSException ex = Assert.Throws<TDWSException>(() => Generate("Faults.wsdl", SoapVersion.Auto, operation));
 
-            Assert.Equal("TD does not support nested class reference [urn:faults:Node].", ex.Message);
+            Assert.Equal("TD does not support nested class reference [" + type + "].", ex.Message);
             Assert.False(File.Exists(_proxyPath));
         }
 
