@@ -362,14 +362,12 @@ namespace ProxyGeneration
 
             if (!flagToLoadXSD)
             {
-                // It's believed that try to read .net url will actually trigger some machine issue
                 if (uriName.StartsWith("http", StringComparison.OrdinalIgnoreCase))
                 {
                     XmlReader wsdlReader = null;
                     try
                     {
                         wsdlReader = XmlReader.Create(uriName);
-                        return null;
                     }
                     catch { }
                     

@@ -91,7 +91,7 @@ namespace ProxyGeneration.Tests
         }
 
         [Fact]
-        public void LoadsWsdlAndItsIncludedSchemaOverHttp()
+        public void LoadsWsdlImportsAndIncludedSchemasOverHttp()
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -120,6 +120,12 @@ namespace ProxyGeneration.Tests
                 controller.BuildProxyForWebService(ops, _proxyPath, _logPath, _configPath, SoapVersion.Auto);
 
                 Assert.Contains("Functional Class: Entry\n", File.ReadAllText(_proxyPath));
+
+                string catalog = Path.Combine(_folder, "Catalog.wsdl");
+                File.WriteAllText(catalog, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Catalog.wsdl"))
+                    .Replace("location=\"CatalogOps.wsdl\"", "location=\"" + prefix + "CatalogOps.wsdl\""));
+                controller.LoadServiceDescription(new Uri(catalog), new XmlUrlResolver());
+                Assert.Equal(new[] { "Find", "Notify" }, controller.GetAllOperations().Select(op => op.Operation.Name));
             }
             finally
             {
