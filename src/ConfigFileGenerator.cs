@@ -74,7 +74,7 @@ namespace ProxyGeneration
         /// </summary>
         private void WriteServiceElement( string strLogPath )
         {
-            m_writer.WriteLine( "<wsc:webservice >" );
+            m_writer.WriteLine( "<wsc:webservice xmlns:wsc=\"" + SCHEMA_FILE + "\" >" );
             foreach( Service wService in m_serviceCollection )
             {
                 string wsName = wService.Name;

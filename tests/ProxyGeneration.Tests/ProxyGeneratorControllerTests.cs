@@ -225,6 +225,7 @@ namespace ProxyGeneration.Tests
         {
             Assert.Equal(_configPath, new ConfigFileGenerator().GenerateFile(Load("Stock.wsdl"), _logPath, _configPath));
 
+            new XmlDocument().Load(_configPath);
             string[] config = File.ReadAllLines(_configPath);
             Assert.Contains("\t<wsc:service name=\"Stock\" xmlns:wsc=\"http://vendor.example/td/webservice/ws_consume.xsd\" logfile=\"" + _logPath + "\" logmode=\"3\" timeout=\"1000\" >", config);
             Assert.Contains("\t\t<wsc:port name=\"StockSoap\" address=\"http://localhost:8080/stock\" binding=\"StockSoap\" />", config);
