@@ -971,7 +971,7 @@ namespace ProxyGeneration
 						if (xSchema.Includes.Count > 0)
 						{
 							// these follow the schemaLocation attibute in a Schema element
-							foreach (XmlSchemaImport i in xSchema.Includes)
+							foreach (XmlSchemaExternal i in xSchema.Includes)
 							{
 								if (i != null)
 								{

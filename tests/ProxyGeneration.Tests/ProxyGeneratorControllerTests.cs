@@ -186,8 +186,9 @@ namespace ProxyGeneration.Tests
         [Fact]
         public void GeneratesBareServiceWithTypeExtendingAnIncludedType()
         {
-            string proxy = Generate("Library.wsdl", SoapVersion.Auto, "StoreDisc");
+            string proxy = Generate("Library.wsdl", SoapVersion.Auto, "StoreDisc", "WithdrawEntry");
 
+            Assert.Contains("Number: inParam", Function(Class(proxy, "ILibraryPort"), "WithdrawEntry"));
             string storeDisc = Function(Class(proxy, "LibrarySoap"), "StoreDisc");
             Assert.Contains("Disc: inParam", storeDisc);
             Assert.Contains("Receive Number: outParam", storeDisc);
