@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
+using System.Linq;
 using System.Text;
 using System.Web.Services.Description;
 using System.Xml;
@@ -101,8 +102,9 @@ namespace ProxyGeneration
 				schemaObject = null;
 
 				// Built-in XML Schema type names are checked first, so a name such as "string"
-				// never reaches the element or type lookup.
-				if (ExtractDefaultDataType(schemaName, out salType, out typeCode)) // base class
+				// never reaches the element or type lookup. A name in the namespace of one of the
+				// service's own schemas, such as "tns:Date", is looked up there instead.
+				if (!xmlSchemas.Cast<XmlSchema>().Any(schema => schema.TargetNamespace == schemaName.Namespace) && ExtractDefaultDataType(schemaName, out salType, out typeCode)) // base class
 				{
 					schemaObject = null;
 					typeOfType = ElementType.BaseType;

@@ -184,6 +184,15 @@ namespace ProxyGeneration.Tests
         }
 
         [Fact]
+        public void TypeNamedLikeABuiltInTypeGetsItsOwnClass()
+        {
+            string proxy = Generate("Calc.wsdl", SoapVersion.Auto, "Schedule");
+
+            Assert.Contains("Date: owhen", Function(Class(proxy, "ICalcPort"), "Schedule"));
+            Assert.Contains("Number: nmonth", Class(proxy, "Date"));
+        }
+
+        [Fact]
         public void GeneratesBareServiceWithTypeExtendingAnIncludedType()
         {
             string proxy = Generate("Library.wsdl", SoapVersion.Auto, "StoreDisc", "WithdrawEntry");
