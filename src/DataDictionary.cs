@@ -1866,6 +1866,8 @@ namespace ProxyGeneration
 					return XmlTypeCode.GYearMonth;
 				case "GYEAR":
 					return XmlTypeCode.GYear;
+				case "GMONTHDAY":
+					return XmlTypeCode.GMonthDay;
 				case "GMONTH":
 					return XmlTypeCode.GMonth;
 				case "GDAY":
@@ -2005,6 +2007,8 @@ namespace ProxyGeneration
 					return "XML_DTYPE_GYEARMONTH";
 				case (int)DataTypeCode.XML_DTYPE_GYEAR:
 					return "XML_DTYPE_GYEAR";
+				case (int)DataTypeCode.XML_DTYPE_GMONTHDAY:
+					return "XML_DTYPE_GMONTHDAY";
 				case (int)DataTypeCode.XML_DTYPE_GMONTH:
 					return "XML_DTYPE_GMONTH";
 				case (int)DataTypeCode.XML_DTYPE_GDAY:
@@ -3184,6 +3188,8 @@ namespace ProxyGeneration
 					return "gYearMonth";
 				case DataTypeCode.XML_DTYPE_GYEAR: //gYear
 					return "gYear";
+				case DataTypeCode.XML_DTYPE_GMONTHDAY: //gMonthDay
+					return "gMonthDay";
 				case DataTypeCode.XML_DTYPE_GMONTH: //gMonth
 					return "gMonth";
 				case DataTypeCode.XML_DTYPE_GDAY: //gDay

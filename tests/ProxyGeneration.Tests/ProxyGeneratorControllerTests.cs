@@ -189,7 +189,9 @@ namespace ProxyGeneration.Tests
             string proxy = Generate("Calc.wsdl", SoapVersion.Auto, "Schedule");
 
             Assert.Contains("Date: owhen", Function(Class(proxy, "ICalcPort"), "Schedule"));
-            Assert.Contains("Number: nmonth", Class(proxy, "Date"));
+            string date = Class(proxy, "Date");
+            Assert.Contains("Number: nmonth", date);
+            Assert.Contains("If Not SOAPConsumer_AddString( nEnv, 'yearly', syearly, 'urn:calc', '', 'gMonthDay', 'http://www.w3.org/2001/XMLSchema', XML_DTYPE_GMONTHDAY, FALSE )", Function(date, "AddUDVNode"));
         }
 
         [Fact]
