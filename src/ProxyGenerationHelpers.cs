@@ -460,7 +460,7 @@ namespace ProxyGeneration
                             }
                             else
                             {
-                                if (!uri.StartsWith("http:") && hostPath != null)
+                                if (!uri.StartsWith("http:") && !uri.StartsWith("https:") && hostPath != null)
                                 {
                                     uri = hostPath + "/" + uri;
                                 }

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading.Tasks;
 using System.Xml;
 using ProxyGeneration;
@@ -131,6 +132,38 @@ namespace ProxyGeneration.Tests
             {
                 server.Close();
             }
+        }
+
+        /// <summary>
+        /// Serves Library.wsdl at an http address with its include at an https one, and that include.
+        /// </summary>
+        private class HttpsIncludeResolver : XmlUrlResolver
+        {
+            public override object GetEntity(Uri absoluteUri, string role, Type ofObjectToReturn)
+            {
+                string data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data");
+                switch (absoluteUri.AbsoluteUri)
+                {
+                    case "http://library.test/Library.wsdl":
+                        return new MemoryStream(Encoding.UTF8.GetBytes(File.ReadAllText(Path.Combine(data, "Library.wsdl"))
+                            .Replace("schemaLocation=\"LibraryBase.xsd\"", "schemaLocation=\"https://library.test/LibraryBase.xsd\"")));
+                    case "https://library.test/LibraryBase.xsd":
+                        return File.OpenRead(Path.Combine(data, "LibraryBase.xsd"));
+                }
+                throw new FileNotFoundException(absoluteUri.AbsoluteUri);
+            }
+        }
+
+        [Fact]
+        public void ReadsAnIncludeAtAnHttpsAddressAsItStands()
+        {
+            ProxyGeneratorController controller = new ProxyGeneratorController();
+            controller.LoadServiceDescription(new Uri("http://library.test/Library.wsdl"), new HttpsIncludeResolver());
+            List<GlobalOperation> ops = controller.GetAllOperations();
+            ops[0].ShouldGenerate = true;
+            controller.BuildProxyForWebService(ops, _proxyPath, _logPath, _configPath, SoapVersion.Auto);
+
+            Assert.Contains("Functional Class: Entry\n", File.ReadAllText(_proxyPath));
         }
 
         [Fact]
