@@ -796,21 +796,21 @@ namespace ProxyGeneration
             }
             System.Xml.Schema.XmlSchemaComplexType xsd = param.SchemaElement;
             // A complex type with no elements is written as an empty user-defined value: just
-            // start and end calls with no members. Document style uses the type's own name, and
-            // RPC uses the parameter name and namespace.
+            // start and end calls with no members, under the parameter's name and namespace.
+            // Document style gives no type, and RPC gives the type's name and namespace.
             if (ProxyGenInfo.DataDict.NumOfElementInType(xsd) == 0)
             {
                 if (op.IsDocumentStyle)
                 {
-                    implFunction.AddLine("If not SOAPConsumer_AddUDV( nEnv, '" + xsd.Name + "', '" + xsd.QualifiedName.Name + "', '', '', '' )", 0);
+                    implFunction.AddLine("If not SOAPConsumer_AddUDV( nEnv, '" + param.Name + "', '" + param.NamespaceName + "', '', '', '' )", 0);
                     implFunction.AddLine("Return FALSE", 1);
-                    implFunction.AddLine("If not SOAPConsumer_EndUDV(nEnv,'" + xsd.Name + "')", 0);
+                    implFunction.AddLine("If not SOAPConsumer_EndUDV(nEnv,'" + param.Name + "')", 0);
                     implFunction.AddLine("Return FALSE", 1);
                     return;
                 }
                 implFunction.AddLine("If not SOAPConsumer_AddUDV( nEnv, '" + param.Name + "', '" + param.NamespaceName + "', '', '" + xsd.Name + "', '" + xsd.QualifiedName.Namespace + "' )", 0);
                 implFunction.AddLine("Return FALSE", 1);
-                implFunction.AddLine("If not SOAPConsumer_EndUDV( nEnv, '" + xsd.Name + "' )", 0);
+                implFunction.AddLine("If not SOAPConsumer_EndUDV( nEnv, '" + param.Name + "' )", 0);
                 implFunction.AddLine("Return FALSE", 1);
                 return;
             }

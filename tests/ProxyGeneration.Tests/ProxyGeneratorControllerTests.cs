@@ -212,6 +212,7 @@ namespace ProxyGeneration.Tests
             string getComplexArray = Function(proxy, "GetComplexArray");
             Assert.Contains("Receive Item: oitems[*]", getComplexArray);
             Assert.Contains("If Not SOAPConsumer_GetComplexArray( nEnv, 'items', '', TRUE )", getComplexArray);
+            Assert.Contains("If not SOAPConsumer_EndUDV( nEnv, 'note' )", Function(proxy, "Schedule"));
             Assert.Contains("Warning: Parameter filter of operation GetComplexArray defined as anyType in WSDL. Its contents will be serialized to a simple string.", WarningSystem.Messages);
             Assert.Contains("The binding: CalcSmtp is not supported because the transport method: http://schemas.xmlsoap.org/soap/smtp is not supported.", WarningSystem.Messages);
         }
@@ -232,7 +233,10 @@ namespace ProxyGeneration.Tests
         {
             string proxy = Generate("Library.wsdl", SoapVersion.Auto, "StoreDisc", "WithdrawEntry");
 
-            Assert.Contains("Number: inParam", Function(Class(proxy, "ILibraryPort"), "WithdrawEntry"));
+            Assert.Contains("Slip: inParam", Function(Class(proxy, "ILibraryPort"), "WithdrawEntry"));
+            string withdraw = Function(Class(proxy, "LibrarySoap"), "WithdrawEntry");
+            Assert.Contains("If not SOAPConsumer_AddUDV( nEnv, 'Withdraw', 'urn:library:loans', '', '', '' )", withdraw);
+            Assert.Contains("If not SOAPConsumer_EndUDV(nEnv,'Withdraw')", withdraw);
             string storeDisc = Function(Class(proxy, "LibrarySoap"), "StoreDisc");
             Assert.Contains("Disc: inParam", storeDisc);
             Assert.Contains("Receive Number: outParam", storeDisc);
