@@ -1,4 +1,5 @@
 using System.IO;
+using System.Security;
 using System.Web.Services.Description;
 
 namespace ProxyGeneration
@@ -51,9 +52,15 @@ namespace ProxyGeneration
             // instead.
             if( m_writer != null )
             {
-                WriteXmlVersion( );
-                WriteServiceElement( logPath );
-                m_writer.Close( );
+                try
+                {
+                    WriteXmlVersion( );
+                    WriteServiceElement( logPath );
+                }
+                finally
+                {
+                    m_writer.Close( );
+                }
             }
             // Kept static so FilePath() can hand the last written path to code that holds no
             // instance.
@@ -78,10 +85,9 @@ namespace ProxyGeneration
             foreach( Service wService in m_serviceCollection )
             {
                 string wsName = wService.Name;
-                // Names and the log path are concatenated without XML escaping, so a quote or
-                // ampersand in them ends up in the output as is.
-                string serviceLine = "\t<wsc:service name=\"" + wsName + "\" xmlns:wsc=\"" + SCHEMA_FILE  
-                    + "\" logfile=\"" + strLogPath + "\" logmode=\"" + LOG_MODE + "\" timeout=\"" + TIMEOUT + "\" >";
+                // The name and the log path are escaped for the attribute values.
+                string serviceLine = "\t<wsc:service name=\"" + SecurityElement.Escape( wsName ) + "\" xmlns:wsc=\"" + SCHEMA_FILE  
+                    + "\" logfile=\"" + SecurityElement.Escape( strLogPath ) + "\" logmode=\"" + LOG_MODE + "\" timeout=\"" + TIMEOUT + "\" >";
                 m_writer.WriteLine( serviceLine );
                 // A service with no ports still gets an empty service element.
                 foreach( Port port in wService.Ports )
@@ -126,7 +132,7 @@ namespace ProxyGeneration
             // Port and binding names pass through MakeSalName so they match the names used in the
             // generated SAL code.
             string tag = proxyGenerationUtilities.MakeSalName(aPort.Name);
-            string portElement = "\t\t<wsc:port name=\"" + tag + "\" address=\"" + location + "\" binding=\"" + bindingName + "\" />";
+            string portElement = "\t\t<wsc:port name=\"" + tag + "\" address=\"" + SecurityElement.Escape( location ) + "\" binding=\"" + bindingName + "\" />";
             m_writer.WriteLine( portElement );
         }
 
