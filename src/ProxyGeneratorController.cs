@@ -80,7 +80,7 @@ namespace ProxyGeneration
                 // The resolver stream is only closed through the XmlReader created from it.
                 Stream stream = (Stream)resolver.GetEntity(uri, null, typeof(Stream));
 
-                using (XmlReader reader = XmlReader.Create(stream))
+                using (XmlReader reader = XmlReader.Create(stream, new XmlReaderSettings { CloseInput = true }))
                 {
                     ServiceDescription serviceDesc = ServiceDescription.Read(reader);
                     _proxyGenerationInfo = new ProxyGenerationInfo(serviceDesc);
@@ -156,7 +156,7 @@ namespace ProxyGeneration
             isOut = false;
 
             // Some wsdls don't have the messages in the correct order 
-            bool inFirst = (op.Messages[0] is OperationInput);
+            bool inFirst = op.Messages.Count > 0 && (op.Messages[0] is OperationInput);
             foreach (OperationMessage msg in op.Messages)
             {      // Do for each type of operation message
                 if (msg is OperationInput)
