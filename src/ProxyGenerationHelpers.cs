@@ -147,7 +147,7 @@ namespace ProxyGeneration
 
         int IComparable<ServiceInfo>.CompareTo(ServiceInfo serviceInfo2)
         {
-            return String.Compare(_service.ToString(), serviceInfo2.ServiceUsed.ToString());
+            return String.Compare(_service.Name, serviceInfo2.ServiceUsed.Name);
         }
     }
 
@@ -470,6 +470,7 @@ namespace ProxyGeneration
                             if (reader != null)
                             {
                                 impSchema.Schema = System.Xml.Schema.XmlSchema.Read(reader, null);
+                                reader.Close();
                                 if (impSchema.Schema.Includes.Count > 0)
                                 {
                                     ImportSchema(impSchema.Schema, hostPath, settings);
