@@ -62,6 +62,20 @@ namespace ProxyGeneration.Tests
         }
 
         /// <summary>
+        /// Loads the WSDL at the address through the resolver, generates its first operation and
+        /// returns the proxy.
+        /// </summary>
+        private string GenerateFirst(Uri wsdl, XmlResolver resolver)
+        {
+            ProxyGeneratorController controller = new ProxyGeneratorController();
+            controller.LoadServiceDescription(wsdl, resolver);
+            List<GlobalOperation> ops = controller.GetAllOperations();
+            ops[0].ShouldGenerate = true;
+            controller.BuildProxyForWebService(ops, _proxyPath, _logPath, _configPath, SoapVersion.Auto);
+            return File.ReadAllText(_proxyPath);
+        }
+
+        /// <summary>
         /// The outline from the header line up to the next line that starts the same way.
         /// </summary>
         private static string Block(string text, string header, string next)
@@ -114,14 +128,9 @@ namespace ProxyGeneration.Tests
             });
             try
             {
+                Assert.Contains("Functional Class: Entry\n", GenerateFirst(new Uri(prefix + "Library.wsdl"), new XmlUrlResolver()));
+
                 ProxyGeneratorController controller = new ProxyGeneratorController();
-                controller.LoadServiceDescription(new Uri(prefix + "Library.wsdl"), new XmlUrlResolver());
-                List<GlobalOperation> ops = controller.GetAllOperations();
-                ops[0].ShouldGenerate = true;
-                controller.BuildProxyForWebService(ops, _proxyPath, _logPath, _configPath, SoapVersion.Auto);
-
-                Assert.Contains("Functional Class: Entry\n", File.ReadAllText(_proxyPath));
-
                 string catalog = Path.Combine(_folder, "Catalog.wsdl");
                 File.WriteAllText(catalog, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Catalog.wsdl"))
                     .Replace("location=\"CatalogOps.wsdl\"", "location=\"" + prefix + "CatalogOps.wsdl\""));
@@ -157,13 +166,7 @@ namespace ProxyGeneration.Tests
         [Fact]
         public void ReadsAnIncludeAtAnHttpsAddressAsItStands()
         {
-            ProxyGeneratorController controller = new ProxyGeneratorController();
-            controller.LoadServiceDescription(new Uri("http://library.test/Library.wsdl"), new HttpsIncludeResolver());
-            List<GlobalOperation> ops = controller.GetAllOperations();
-            ops[0].ShouldGenerate = true;
-            controller.BuildProxyForWebService(ops, _proxyPath, _logPath, _configPath, SoapVersion.Auto);
-
-            Assert.Contains("Functional Class: Entry\n", File.ReadAllText(_proxyPath));
+            Assert.Contains("Functional Class: Entry\n", GenerateFirst(new Uri("http://library.test/Library.wsdl"), new HttpsIncludeResolver()));
         }
 
         [Fact]
