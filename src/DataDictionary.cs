@@ -16,7 +16,7 @@ namespace ProxyGeneration
 {
 	class DataDictionary
 	{
-		internal Dictionary<string, xmlDataDicTypeInfo> openWith = new Dictionary<string, xmlDataDicTypeInfo>();
+		internal Dictionary<string, xmlDataDicTypeInfo> typeItems = new Dictionary<string, xmlDataDicTypeInfo>();
 		internal HashSet<XmlSchemaComplexType> walkedTypes = new HashSet<XmlSchemaComplexType>();
 		internal bool m_blnSchemaIncluded = false;
 		internal XmlSchemaSet m_xmlSchemaSet = new XmlSchemaSet();
@@ -702,13 +702,13 @@ namespace ProxyGeneration
 			{
 				// Named types are found by key. Anonymous types have no usable name, so they are
 				// matched by object reference against the stored schema types.
-				if (!string.IsNullOrEmpty(schemaType.QualifiedName.Name) && openWith.ContainsKey(schemaType.QualifiedName.Name))
+				if (!string.IsNullOrEmpty(schemaType.QualifiedName.Name) && typeItems.ContainsKey(schemaType.QualifiedName.Name))
 				{
-					complexTypeObject = openWith[schemaType.QualifiedName.Name].xmlDicSchemaType as XmlSchemaComplexType;
+					complexTypeObject = typeItems[schemaType.QualifiedName.Name].xmlDicSchemaType as XmlSchemaComplexType;
 				}
 				else
 				{
-					foreach (xmlDataDicTypeInfo allTypeItem in openWith.Values)
+					foreach (xmlDataDicTypeInfo allTypeItem in typeItems.Values)
 					{
 						if (allTypeItem.xmlDicSchemaType != null && allTypeItem.xmlDicSchemaType.Equals(schemaType))
 						{
@@ -1229,7 +1229,7 @@ namespace ProxyGeneration
 				targetName = schemaElement.QualifiedName.Name;
 				// This overload stores only elements whose type is complex. Other elements are
 				// built and then dropped.
-				if (!openWith.ContainsKey(targetName))
+				if (!typeItems.ContainsKey(targetName))
 				{
 					xmlItem.xmlDicQualifiedName = schemaElement.QualifiedName;
 					xmlItem.xmlDicIsSupported = true;
@@ -1274,10 +1274,10 @@ namespace ProxyGeneration
 					xmlItem.xmlUDVName = proxyGenerationUtilities.MakeSalName(targetName);
 
 					targetName = schemaElement.QualifiedName.Name;
-					if (!openWith.ContainsKey(targetName))
+					if (!typeItems.ContainsKey(targetName))
 					{
 						if (xmlItem.xmlDicSchemaType is XmlSchemaComplexType)
-							openWith.Add(schemaElement.QualifiedName.Name, xmlItem);
+							typeItems.Add(schemaElement.QualifiedName.Name, xmlItem);
 					}
 				}
 			}
@@ -1313,7 +1313,7 @@ namespace ProxyGeneration
 				return false;
 			}
 
-			return openWith.ContainsKey(targetName);
+			return typeItems.ContainsKey(targetName);
 		}
 
 
@@ -1343,7 +1343,7 @@ namespace ProxyGeneration
 					return false;
 				}
 
-				if (!openWith.ContainsKey(targetName))
+				if (!typeItems.ContainsKey(targetName))
 				{
 					string xmlTypeName;
 					salType = 0;
@@ -1381,7 +1381,7 @@ namespace ProxyGeneration
 					if (xmlItem.xmlDicSchemaType is XmlSchemaComplexType)
 					{
 						string curItemName = complexSchema.QualifiedName.Name != "" ? complexSchema.QualifiedName.Name : complexSchema.Name;
-						openWith.Add(curItemName, xmlItem);
+						typeItems.Add(curItemName, xmlItem);
 					}
 					// The return value is false when the type was newly added. It is true only
 					// when an entry with this name already holds this same schema object.
@@ -1391,7 +1391,7 @@ namespace ProxyGeneration
 				{
 					// A different type object with the same name is not replaced. The first
 					// registration wins.
-					targetItem = openWith[targetName];
+					targetItem = typeItems[targetName];
 					return (targetItem.xmlDicSchemaType == complexSchema);
 				}
 
@@ -2636,7 +2636,7 @@ namespace ProxyGeneration
 			{
 				// Array types get no class of their own. Types sharing a UDV name are built once,
 				// the first in dictionary order.
-				foreach (var curItem in openWith)
+				foreach (var curItem in typeItems)
 				{
 					if (!curItem.Value.xmlDoNotGenerate && !curItem.Value.xmlDicIsArrayType)
 					{
@@ -2687,7 +2687,7 @@ namespace ProxyGeneration
 
 			// A base type that is not in the dictionary counts as 0 elements, so all elements are
 			// declared on the derived class.
-			if (openWith.TryGetValue(baseName, out baseClass))
+			if (typeItems.TryGetValue(baseName, out baseClass))
 			{
 				if (baseClass.xmlDicSchemaType is XmlSchemaComplexType)
 				{
