@@ -65,7 +65,7 @@ namespace ProxyGeneration
 								out XmlSchemaComplexType schemaObject, out decimal maxOccurs, out decimal minOccurs, bool doNotGenerate, out string defaultValue, out bool bIsSoapArray)
 		{
 			Types typesection = sd.Types;
-			string xmlTypeName, xmlTypeName2;
+			string xmlTypeName;
 			XmlSchemaElement xSchemaElement;
 			XmlSchemaComplexType xmlSchemaComplexType;
 			bool bTypeFound = false;
@@ -158,17 +158,17 @@ namespace ProxyGeneration
 					}
 					else
 					{
-						XmlSchemaComplexType xSchemaComplexType2 = xmlSchemas.Find(schemaName, typeof(XmlSchemaComplexType)) as XmlSchemaComplexType;
-						if (xSchemaComplexType2 != null)
+						XmlSchemaComplexType xSchemaComplexType = xmlSchemas.Find(schemaName, typeof(XmlSchemaComplexType)) as XmlSchemaComplexType;
+						if (xSchemaComplexType != null)
 						{
 							typeOfType = ElementType.UDV;
-							xmlTypeName2 = xSchemaComplexType2.QualifiedName.Name;
-							nameOfUDV = proxyGenerationUtilities.MakeSalName(xmlTypeName2);
+							xmlTypeName = xSchemaComplexType.QualifiedName.Name;
+							nameOfUDV = proxyGenerationUtilities.MakeSalName(xmlTypeName);
 							maxOccurs = 0;
 							minOccurs = 0;
-							schemaObject = xSchemaComplexType2;
+							schemaObject = xSchemaComplexType;
 							defaultValue = string.Empty;
-							bIsSoapArray = GetIsArrayType(xSchemaComplexType2, out salType, out typeCode, out sArrayTypeName);
+							bIsSoapArray = GetIsArrayType(xSchemaComplexType, out salType, out typeCode, out sArrayTypeName);
 							if (!bIsSoapArray)
 							{
 								salType = SalDataType.FunctionalVar;
@@ -183,7 +183,7 @@ namespace ProxyGeneration
 								}
 								nameOfUDV = sArrayTypeName;
 							}
-							ProcessComplexTypes(xSchemaComplexType2, doNotGenerate);
+							ProcessComplexTypes(xSchemaComplexType, doNotGenerate);
 
 							bTypeFound = true;
 						}
