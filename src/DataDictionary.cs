@@ -491,7 +491,6 @@ namespace ProxyGeneration
 		//---------------------------------------------------------------------------------------------------
 		internal XmlSchemaComplexType FindImportedSchemaByType(XmlSchemas schemas, XmlQualifiedName schemaName)
 		{
-			XmlSchema xSchema;
 			XmlSchemaImport xmlSchemaImport;
 			XmlSchemaInclude xmlSchemaInclude;
 
@@ -499,10 +498,8 @@ namespace ProxyGeneration
 			{
 				if (schemas != null)
 				{
-					foreach (var loopSchemas in schemas)
+					foreach (XmlSchema xSchema in schemas)
 					{
-						xSchema = (XmlSchema)loopSchemas;
-
 						if (xSchema != null)
 						{
 							for (int i = 0; i < xSchema.Includes.Count; i++)
@@ -562,7 +559,6 @@ namespace ProxyGeneration
 		//---------------------------------------------------------------------------------------------------
 		internal XmlSchemaElement FindImportedSchemaByElement(XmlSchemas schemas, XmlQualifiedName schemaName)
 		{
-			XmlSchema xSchema;
 			XmlSchemaImport xmlSchemaImport;
 			XmlSchemaInclude xmlSchemaInclude;
 
@@ -570,10 +566,8 @@ namespace ProxyGeneration
 			{
 				if (schemas != null)
 				{
-					foreach (var loopSchemas in schemas)
+					foreach (XmlSchema xSchema in schemas)
 					{
-						xSchema = (XmlSchema)loopSchemas;
-
 						if (xSchema != null)
 						{
 							for (int i = 0; i < xSchema.Includes.Count; i++)
@@ -952,10 +946,8 @@ namespace ProxyGeneration
 						xmlSchemas.Compile(ValidationHandler, true);
 					}
 
-					foreach (var xSchemaObj in xmlSchemas)
+					foreach (XmlSchema xSchema in xmlSchemas)
 					{
-						XmlSchema xSchema = (XmlSchema)xSchemaObj;
-
 						foreach (XmlSchemaElement schemaElement in xSchema.Elements.Values)
 						{
 							if (schemaElement != null && schemaElement.QualifiedName == elementName)

@@ -441,10 +441,8 @@ namespace ProxyGeneration
 
         private static void ImportSchema(System.Xml.Schema.XmlSchema schema, string hostPath, XmlReaderSettings settings)
         {
-            foreach (var schemaObj in schema.Includes)
+            foreach (System.Xml.Schema.XmlSchemaExternal impSchema in schema.Includes)
             {
-                var impSchema = (System.Xml.Schema.XmlSchemaExternal)schemaObj;
-
                 try
                 {
                     if (impSchema != null)
