@@ -1056,77 +1056,77 @@ namespace ProxyGeneration
             string interfaceName = portTypeName.Substring(1);
             CSalVariable retValue = new CSalVariable("", SalDataType.UserDefined, false, portTypeName);
 
-            CSalFunction createFun1 = new CSalFunction("Create" + portTypeName, retValue);
-            factoryClass.AddFunction(createFun1);
+            CSalFunction createFun = new CSalFunction("Create" + portTypeName, retValue);
+            factoryClass.AddFunction(createFun);
 
-            CSalFunction createFun2 = new CSalFunction("Create" + portTypeName + "_Manual", retValue);
-            factoryClass.AddFunction(createFun2);
+            CSalFunction createManualFun = new CSalFunction("Create" + portTypeName + "_Manual", retValue);
+            factoryClass.AddFunction(createManualFun);
 
-            createFun1.AddParameter(new CSalVariable("sPortName", SalDataType.String, false));
+            createFun.AddParameter(new CSalVariable("sPortName", SalDataType.String, false));
             CSalVariable configFileParamVar = new CSalVariable("sConfigFilePath", SalDataType.String, false);
             CSalVariable traceModeParamVar = new CSalVariable("bTraceMode", SalDataType.Logic, false);
             CSalVariable bindingNameLocalVar = new CSalVariable("sBindingName", SalDataType.String, false);
-            CSalVariable soapIntegerLocalVar = new CSalVariable("portType", SalDataType.UserDefined, false, portTypeName);
+            CSalVariable portTypeLocalVar = new CSalVariable("portType", SalDataType.UserDefined, false, portTypeName);
             CSalVariable soapBindingLocalVar = new CSalVariable("binding", SalDataType.UserDefined, false, "WSBindingBase");
             CSalVariable authTypeVar = new CSalVariable("nAuthMode", SalDataType.Number, false);
             CSalVariable userIDVar = new CSalVariable("sUserID", SalDataType.String, false);
             CSalVariable passwordVar = new CSalVariable("sPassword", SalDataType.String, false);
 
-            createFun1.AddParameter(configFileParamVar);
-            createFun1.AddParameter(traceModeParamVar);
-            createFun1.AddParameter(authTypeVar);
-            createFun1.AddParameter(userIDVar);
-            createFun1.AddParameter(passwordVar);
+            createFun.AddParameter(configFileParamVar);
+            createFun.AddParameter(traceModeParamVar);
+            createFun.AddParameter(authTypeVar);
+            createFun.AddParameter(userIDVar);
+            createFun.AddParameter(passwordVar);
 
-            createFun1.AddLocalVariable(bindingNameLocalVar);
-            createFun1.AddLocalVariable(soapIntegerLocalVar);
-            createFun1.AddLocalVariable(soapBindingLocalVar);
+            createFun.AddLocalVariable(bindingNameLocalVar);
+            createFun.AddLocalVariable(portTypeLocalVar);
+            createFun.AddLocalVariable(soapBindingLocalVar);
 
-            createFun2.AddParameter(bindingNameLocalVar);
-            createFun2.AddParameter(new CSalVariable("sAddressURI", SalDataType.String, false));
-            createFun2.AddParameter(configFileParamVar);
-            createFun2.AddParameter(traceModeParamVar);
+            createManualFun.AddParameter(bindingNameLocalVar);
+            createManualFun.AddParameter(new CSalVariable("sAddressURI", SalDataType.String, false));
+            createManualFun.AddParameter(configFileParamVar);
+            createManualFun.AddParameter(traceModeParamVar);
 
-            createFun2.AddLocalVariable(soapIntegerLocalVar);
-            createFun2.AddLocalVariable(soapBindingLocalVar);
+            createManualFun.AddLocalVariable(portTypeLocalVar);
+            createManualFun.AddLocalVariable(soapBindingLocalVar);
 
             // The first line of the function that looks things up in the LinkerLib
-            createFun1.AddLine("If GetBindingName( '" + interfaceName + "', sPortName, sConfigFilePath, sBindingName )", 0);
+            createFun.AddLine("If GetBindingName( '" + interfaceName + "', sPortName, sConfigFilePath, sBindingName )", 0);
 
             // Create the binding class (or at least try to)
-            createFun1.AddLine("Set portType = SalObjCreateFromString( sBindingName )", 1);
+            createFun.AddLine("Set portType = SalObjCreateFromString( sBindingName )", 1);
 
             // Verify that the binding class was successfully created
-            createFun1.AddLine("If not SalObjIsNull( portType )", 1);
+            createFun.AddLine("If not SalObjIsNull( portType )", 1);
 
             // Typecast it to the right type
-            createFun1.AddLine("Set binding = portType", 2);
+            createFun.AddLine("Set binding = portType", 2);
 
             // Initialize the binding
-            createFun1.AddLine("Set binding.bEnableMTOM = FALSE", 2);
+            createFun.AddLine("Set binding.bEnableMTOM = FALSE", 2);
             // Let the user know if their binding can't actually be created 
-            createFun1.AddLine("If Not binding.InitSecure( '" + interfaceName + "', sPortName, sConfigFilePath, bTraceMode, nAuthMode, sUserID, sPassword )", 2);
+            createFun.AddLine("If Not binding.InitSecure( '" + interfaceName + "', sPortName, sConfigFilePath, bTraceMode, nAuthMode, sUserID, sPassword )", 2);
             // If InitSecure fails, both references are cleared and the function falls through to
             // Return OBJ_Null.
-            createFun1.AddLine("Set portType = OBJ_Null", 3);
-            createFun1.AddLine("Set binding = OBJ_Null", 2);
+            createFun.AddLine("Set portType = OBJ_Null", 3);
+            createFun.AddLine("Set binding = OBJ_Null", 2);
 
             // if the binding was successfully created
-            createFun1.AddLine("Return portType", 2);
+            createFun.AddLine("Return portType", 2);
 
-            createFun1.AddLine("Return OBJ_Null", 0);
+            createFun.AddLine("Return OBJ_Null", 0);
 
-            createFun2.AddLine("Set portType = SalObjCreateFromString( sBindingName )", 0);
-            createFun2.AddLine("If not SalObjIsNull( portType )", 0);
-            createFun2.AddLine("Set binding = portType", 1);
+            createManualFun.AddLine("Set portType = SalObjCreateFromString( sBindingName )", 0);
+            createManualFun.AddLine("If not SalObjIsNull( portType )", 0);
+            createManualFun.AddLine("Set binding = portType", 1);
 
-            createFun2.AddLine("Set binding.bEnableMTOM = FALSE", 1);
-            createFun2.AddLine("Call binding.InitManual( '" + serviceName + "', sAddressURI,  sConfigFilePath, bTraceMode )", 1);
-            createFun2.AddLine("Set binding = OBJ_Null", 1);
+            createManualFun.AddLine("Set binding.bEnableMTOM = FALSE", 1);
+            createManualFun.AddLine("Call binding.InitManual( '" + serviceName + "', sAddressURI,  sConfigFilePath, bTraceMode )", 1);
+            createManualFun.AddLine("Set binding = OBJ_Null", 1);
 
-            createFun2.AddLine("Return portType", 1);
+            createManualFun.AddLine("Return portType", 1);
 
-            createFun2.AddLine("Return OBJ_Null", 0);
+            createManualFun.AddLine("Return OBJ_Null", 0);
 
         }
 
