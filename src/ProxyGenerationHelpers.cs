@@ -278,11 +278,11 @@ namespace ProxyGeneration
             if (qName != null)
             {
                 string name = qName.Name;
-                int nameFirstSpaceIndex = name.IndexOf(':');
+                int colonIndex = name.IndexOf(':');
                 
-                if (nameFirstSpaceIndex > 0)
+                if (colonIndex > 0)
                 {
-                    return name.Substring(nameFirstSpaceIndex + 1, name.Length - nameFirstSpaceIndex - 1);
+                    return name.Substring(colonIndex + 1, name.Length - colonIndex - 1);
                 }
                 else
                 {
