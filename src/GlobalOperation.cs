@@ -451,7 +451,7 @@ namespace ProxyGeneration
             MessagePart part;
             decimal minOccurs, maxOccurs;
             XmlQualifiedName qualName, typeName;
-            bool isAnonType;
+            bool isSoapArray;
             string defaultVal = "";
 
             Params = new List<ParamInfo>();
@@ -462,10 +462,10 @@ namespace ProxyGeneration
                 part = _inMessage.Parts[0];
 
                 qualName = part.Element;
-                bool isAnonType1;
-                proxyInfo.DataDict.GetElementType(_serviceDescription, qualName, out typeName, out isAnonType1);
+                bool isAnonType;
+                proxyInfo.DataDict.GetElementType(_serviceDescription, qualName, out typeName, out isAnonType);
                 proxyInfo.DataDict.GetTypeInfo(_serviceDescription, typeName, out dummy, out tdClassName,
-                    out typeCode, out tdType, out schemaEle, out minOccurs, out maxOccurs, false, out defaultVal, out isAnonType);
+                    out typeCode, out tdType, out schemaEle, out minOccurs, out maxOccurs, false, out defaultVal, out isSoapArray);
                 // Unwrapped parameters always get the fixed names "inParam" and "outParam" without
                 // a type prefix.
                 Params.Add(new ParamInfo(part, "inParam", new Nullable<int>(0), null, tdType,
@@ -484,10 +484,10 @@ namespace ProxyGeneration
                     part = _outMessage.Parts[0];
 
                     qualName = part.Element;
-                    bool isAnonType1;
-                    proxyInfo.DataDict.GetElementType(_serviceDescription, qualName, out typeName, out isAnonType1);
+                    bool isAnonType;
+                    proxyInfo.DataDict.GetElementType(_serviceDescription, qualName, out typeName, out isAnonType);
                     proxyInfo.DataDict.GetTypeInfo(_serviceDescription, typeName, out dummy, out tdClassName,
-                        out typeCode, out tdType, out schemaEle, out minOccurs, out maxOccurs, false, out defaultVal, out isAnonType);
+                        out typeCode, out tdType, out schemaEle, out minOccurs, out maxOccurs, false, out defaultVal, out isSoapArray);
                     Params.Add(new ParamInfo(part, "outParam", null, new Nullable<int>(0), tdType,
                         tdClassName, qualName.Namespace, proxyGenerationUtilities.GetUnqualifiedName(qualName), typeCode,
                         typeName, schemaEle, maxOccurs == 0, false, false, ""));
