@@ -10,7 +10,6 @@ namespace ProxyGeneration
     public class ConfigFileGenerator
     {
         #region Private Fields
-        private string m_filePath = string.Empty;
         private const string LOG_MODE = "3";
         private const string TIMEOUT  = "1000";
         private const string SCHEMA_FILE  = "http://vendor.example/td/webservice/ws_consume.xsd";
